@@ -9,7 +9,7 @@ namespace launchpadunity.Assets.Scripts.View {
     /// </summary>
     public class LoopPadView : PadView {
         LoopPad pad;
-        int state = LoopPad.STATE_STOP;
+        int state = LoopPad.STATE_STOPPED;
 
         void Start()
         {
@@ -25,10 +25,10 @@ namespace launchpadunity.Assets.Scripts.View {
             state = context.soundEngine.GetState(pad);
             switch(state)
             {
-                case LoopPad.STATE_PLAY:
+                case LoopPad.STATE_PLAYING:
                     context.soundEngine.StopLoop(pad);
                     break;
-                case LoopPad.STATE_STOP:
+                case LoopPad.STATE_STOPPED:
                     context.soundEngine.PlayLoop(pad);
                     break;
                 
@@ -40,12 +40,12 @@ namespace launchpadunity.Assets.Scripts.View {
             // Polled every frame so the colour and slider follow changes made by other pads.
             switch(context.soundEngine.GetState(attachedPad))
             {
-                case LoopPad.STATE_PLAY:
+                case LoopPad.STATE_PLAYING:
                     GetComponent<Image>().color = activeColor;
                     GetComponentInChildren<Slider>().value = context.soundEngine.GetPosition(attachedPad);
                     sliderBack.GetComponent<Image>().color = sliderBackColor;
                     break;
-                case LoopPad.STATE_STOP:
+                case LoopPad.STATE_STOPPED:
                     GetComponent<Image>().color = inactiveColor;
                     GetComponentInChildren<Slider>().value = 0;
                     sliderBack.GetComponent<Image>().color = sliderInactiveColor;

@@ -195,18 +195,18 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
                 LoopPad loopPad = (LoopPad)pad;
                 if(loops[loopPad.LoopGroupId].isPlaying && loops[loopPad.LoopGroupId].clip == loopClips[loopPad.Sample.Url])
                 {
-                    return LoopPad.STATE_PLAY;
+                    return LoopPad.STATE_PLAYING;
                 }
                 else
                 {
-                    return LoopPad.STATE_STOP;
+                    return LoopPad.STATE_STOPPED;
                 }
             }
             else if(pad is OneshotPad)
             {
                 
             }
-            return LoopPad.STATE_PLAY;
+            return LoopPad.STATE_PLAYING;
         }
 
 
