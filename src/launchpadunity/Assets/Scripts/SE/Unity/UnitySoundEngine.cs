@@ -396,8 +396,8 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
         {
             masterGroup.audioMixer.SetFloat("flangerDry", dry);
             masterGroup.audioMixer.SetFloat("flangerWet", wet);
-            masterGroup.audioMixer.SetFloat("flangerRate", depth);
-            masterGroup.audioMixer.SetFloat("flangerDepth", rate);
+            masterGroup.audioMixer.SetFloat("flangerRate", rate);
+            masterGroup.audioMixer.SetFloat("flangerDepth", depth);
             lastFlangerId = Time.frameCount;
             return lastFlangerId;
         }
