@@ -630,11 +630,11 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
                     Debug.Log("break1;");
                     break;
                 }
-                begin = i;
+                begin = i + 2;
             }
             for (int i = samples.Length - 1; i > 1; i-=2)
             {
-                end = i;
+                end = i + 1;
                 if (((samples[i + 0] != 0.0f && !float.IsNaN(samples[i + 0]))) || ((samples[i-1] != 0.0f && !float.IsNaN(samples[i - 1]))))
                 {
                     Debug.Log("v2: " + samples[i + 0] + " " + samples[i - 1]);
@@ -657,6 +657,7 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
             Debug.Log("BEGIN END " + begin + " " + end);
             float[] newSamples = new float[end - begin];
             Array.Copy(samples, begin, newSamples, 0, end - begin);
+            recClip = AudioClip.Create("rec", newSamples.Length / 2, 2, AudioSettings.outputSampleRate, false, false);
             recClip.SetData(newSamples, 0);
             st = newSamples;
             Debug.Log("LEN2 " + newSamples.Length);
