@@ -11,6 +11,11 @@ using Xunit;
 
 public class LaunchpadTests : SceneTest
 {
+    public LaunchpadTests()
+    {
+        Launchpad.Open(Launchpad.MainScene);
+    }
+
     static SoundEngine Engine
     {
         get { return Launchpad.Controller.soundEngine; }

@@ -12,6 +12,11 @@ using Xunit;
 
 public class RecordingTests : SceneTest
 {
+    public RecordingTests()
+    {
+        Launchpad.Open(Launchpad.MainScene);
+    }
+
     static float[] ReadWav(string path, out NAudioCore::NAudio.Wave.WaveFormat format)
     {
         using (WaveFileReader reader = new WaveFileReader(path))

@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Opens a scene of the example in a data folder of its own, with the console caught. The clips of
+/// A data folder of its own and the console caught, for a scene of the example. The clips of
 /// the first two columns and the one-shot "clap" get tones; the others stay silent.
 /// </summary>
 public abstract class SceneTest : IDisposable
@@ -27,12 +27,11 @@ public abstract class SceneTest : IDisposable
         }
     }
 
-    protected SceneTest(int scene = Launchpad.MainScene)
+    protected SceneTest()
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "launchpad-tests", Guid.NewGuid().ToString());
         Console.SetOut(Output);
         Console.SetError(Log);
-        Launchpad.Open(scene);
     }
 
     protected string Run(params string[] commands)
