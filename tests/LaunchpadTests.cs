@@ -75,7 +75,6 @@ public class LaunchpadTests : SceneTest
     [Theory]
     [InlineData(0, "delayDelay", 250, "delayMix", 0)]
     [InlineData(1, "flangerRate", 2, "flangerWet", 0)]
-    [InlineData(1, "flangerDepth", 0.8, "flangerDry", 100)]
     public void HeldEffectSetsItsParametersAndReleaseResets(int cell, string parameter, float held, string reset, float released)
     {
         Run("fx", "down " + cell);

@@ -52,12 +52,10 @@ public class PresetServer : IDisposable
 
 public class PresetServerTests : SceneTest, IClassFixture<PresetServer>
 {
-    readonly PresetServer server;
     readonly ResourceManager resources = new ResourceManager();
 
     public PresetServerTests(PresetServer server)
     {
-        this.server = server;
         WebRequest.DefaultWebProxy = server.Proxy;
         resources.UpdatePresetsList();
     }
