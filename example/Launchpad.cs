@@ -77,8 +77,8 @@ public static class Launchpad
                 break;
             case "tap":
                 Run("down " + words[1], output);
-                Pad(int.Parse(words[1])).GetComponent<IPointerUpHandler>().OnPointerUp(new PointerEventData());
-                break;
+                Run("up " + words[1], output);
+                return;
             case "fx":
                 FxButton.OnPointerDown(new PointerEventData());
                 break;
