@@ -88,4 +88,20 @@ public class RecordingTests : SceneTest
             Assert.Equal(new short[] { 16055, -6422, 0, 0, 32111, 32111 }, values);
         }
     }
+
+    [Theory]
+    [InlineData(new[] { 0f, 0f, 0.25f, -0.5f }, new[] { 0.49f, -0.98f })]
+    [InlineData(new[] { 0f, 0f }, new[] { 0f, 0f, 0f, 0f })]
+    public void StopRecordScalesTheLargerPeakOfEitherSignAndLeavesSilenceAsItIs(float[] sound, float[] expected)
+    {
+        UnitySoundEngine engine = new UnitySoundEngine(Launchpad.Controller);
+        engine.StartRecord();
+        engine.OnAudioBufferRead(sound, 2);
+        engine.StopRecord();
+
+        AudioClip clip = Launchpad.PlayButton.GetComponent<AudioSource>().clip;
+        float[] data = new float[clip.samples * clip.channels];
+        clip.GetData(data, 0);
+        Assert.Equal(expected, data);
+    }
 }

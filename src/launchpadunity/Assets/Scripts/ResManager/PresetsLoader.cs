@@ -20,7 +20,7 @@ namespace launchpadunity.Assets.Scripts.ResManager
     public static List<Preset> LoadPresetsListFromServer(String url)
     {
       try {
-        System.Net.WebClient wc = new System.Net.WebClient();
+        using System.Net.WebClient wc = new System.Net.WebClient();
         string html = wc.DownloadString(url);
         wc.Dispose();
         Debug.Log(html);
@@ -103,7 +103,7 @@ namespace launchpadunity.Assets.Scripts.ResManager
         System.IO.File.Create(filename).Close();
       }
       try {
-        System.Net.WebClient client = new System.Net.WebClient();
+        using System.Net.WebClient client = new System.Net.WebClient();
         client.DownloadFile(url, filename);
         client.Dispose();
         return 0;

@@ -156,7 +156,7 @@ namespace launchpadunity.Assets.Scripts.View
             /// </summary>
             private int CompareFxPads(FxPadView x, FxPadView y)
         {
-            Debug.Log("x.pad.j: " + x.pad.Text == null);
+            Debug.Log("x.pad.j: " + (x.pad.Text == null));
 
             // x * preset.YCount + y: x from x=0 
             int x1 = x.pad.j * preset.YCount + x.pad.i;

@@ -418,7 +418,7 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
         /// </summary>
         private void SetLoopStutter(AudioSource asrc, float time, float pos)
         {
-            float[] src = new float[asrc.clip.samples];
+            float[] src = new float[asrc.clip.samples * asrc.clip.channels];
             asrc.clip.GetData(src, 0);
             // Converts seconds to frames. For example, a 2 s clip with 88200 frames and time 0.25
             // gives 11025, which is rounded up to the even 11026.
@@ -508,7 +508,6 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
         public override void StartRecord()
         {
             recordTimeStart = DateTime.Now;
-            isRecording = true;
             crec = 0;
             // Reserves 240 seconds of interleaved stereo at the output rate. Any audio captured
             // after that is dropped.
@@ -517,6 +516,7 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
             {
                 st[i] = 0.0f;
             }
+            isRecording = true;
         }
 
         public override void StopRecord()
@@ -525,19 +525,18 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
             isRecording = false;
 
             float max = 0.0f;
-            // Only positive peaks are scanned. A silent recording gives max 0, which makes v
-            // infinite.
+            // Peaks of either sign are scanned. A silent recording gives max 0 and is left as it is.
             for(int i=0; i<st.Length;i++)
             {
-                if(max < st[i])
+                if(max < Math.Abs(st[i]))
                 {
-                    max = st[i];
+                    max = Math.Abs(st[i]);
                 }
             }
             
             Debug.Log("MAX VALUE: " + max); ;
             // Scales the peak to 0.98 to leave headroom below full scale.
-            float v = 0.98f / max;
+            float v = max > 0 ? 0.98f / max : 1.0f;
             
             for(int i=0; i<st.Length;i++)
             {
@@ -561,11 +560,11 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
                 dir = Application.persistentDataPath;
             }
             string timeAsString = DateTime.Now.ToString("MMdd-HHmmss");
-            // Gets an ".mp3" name on every platform, although on non-Android platforms SaveWav
-            // writes the data.
-            savedRecName = "djLoopPads_" + timeAsString + ".mp3";
-            savedRecNameFull = Path.Combine(dir, "djLoopPads_" + timeAsString + ".mp3");
-            SaveRec(Path.Combine(dir, "djLoopPads_" + timeAsString + ".mp3"));
+            // SaveRec writes MP3 on Android and WAV elsewhere, so the name follows the platform.
+            string ext = Application.platform == RuntimePlatform.Android ? ".mp3" : ".wav";
+            savedRecName = "djLoopPads_" + timeAsString + ext;
+            savedRecNameFull = Path.Combine(dir, "djLoopPads_" + timeAsString + ext);
+            SaveRec(Path.Combine(dir, "djLoopPads_" + timeAsString + ext));
             context.gameObject.transform.Find("RecPlayBtn").GetComponent<AudioSource>().clip = recClip;
 
         }
