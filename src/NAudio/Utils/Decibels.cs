@@ -17,12 +17,12 @@ namespace NAudio.Utils
         /// </summary>
         public static double LinearToDecibels(double lin)
         {
-            return (Math.Log(lin) * 8.685889638065037);
+            return Math.Log(lin) * LOG_2_DB;
         }
 
         public static double DecibelsToLinear(double dB)
         {
-            return Math.Exp((dB * 0.11512925464970228));
+            return Math.Exp(dB * DB_2_LOG);
         }
     }
 }
