@@ -13,7 +13,7 @@ namespace NAudio.Lame
     /// </summary>
     public class LameMP3FileWriter : Stream
     {
-        private LameMP3FileWriter.delEncode _encode;
+        private delEncode _encode;
         private LibMp3Lame _lame;
         private readonly WaveFormat inputFormat;
         private Stream outStream;
@@ -52,15 +52,15 @@ namespace NAudio.Lame
             {
                 throw new ArgumentException(string.Format("Unsupported encoding format {0}", format.Encoding.ToString()), "format");
             }
-            if ((format.Encoding == WaveFormatEncoding.Pcm) && (format.BitsPerSample != 0x10))
+            if ((format.Encoding == WaveFormatEncoding.Pcm) && (format.BitsPerSample != 16))
             {
                 throw new ArgumentException(string.Format("Unsupported PCM sample size {0}", format.BitsPerSample), "format");
             }
-            if ((format.Encoding == WaveFormatEncoding.IeeeFloat) && (format.BitsPerSample != 0x20))
+            if ((format.Encoding == WaveFormatEncoding.IeeeFloat) && (format.BitsPerSample != 32))
             {
                 throw new ArgumentException(string.Format("Unsupported Float sample size {0}", format.BitsPerSample), "format");
             }
-            if ((format.SampleRate < 0x1f40) || (format.SampleRate > 0xbb80))
+            if ((format.SampleRate < 8000) || (format.SampleRate > 48000))
             {
                 throw new ArgumentException(string.Format("Unsupported Sample Rate {0}", format.SampleRate), "format");
             }
@@ -69,20 +69,20 @@ namespace NAudio.Lame
             {
                 if (format.Channels == 1)
                 {
-                    this._encode = new delEncode(this.encode_pcm_16_mono);
+                    this._encode = this.encode_pcm_16_mono;
                 }
                 else
                 {
-                    this._encode = new delEncode(this.encode_pcm_16_stereo);
+                    this._encode = this.encode_pcm_16_stereo;
                 }
             }
             else if (format.Channels == 1)
             {
-                this._encode = new delEncode(this.encode_float_mono);
+                this._encode = this.encode_float_mono;
             }
             else
             {
-                this._encode = new delEncode(this.encode_float_stereo);
+                this._encode = this.encode_float_stereo;
             }
             this.inputFormat = format;
             this.outStream = outStream;
@@ -92,7 +92,7 @@ namespace NAudio.Lame
             this.inBuffer = new ArrayUnion(format.AverageBytesPerSecond);
             // Output room is 1.25 times one second of samples plus 7200 bytes. At 44100 Hz that is
             // 55125 + 7200 = 62325 bytes.
-            this.outBuffer = new byte[(format.SampleRate * 5) / 4 + 0x1c20];
+            this.outBuffer = new byte[(format.SampleRate * 5) / 4 + 7200];
             this._lame = new LibMp3Lame();
             this._lame.InputSampleRate = format.SampleRate;
             this._lame.NumChannels = format.Channels;
@@ -128,15 +128,15 @@ namespace NAudio.Lame
             {
                 throw new ArgumentException(string.Format("Unsupported encoding format {0}", format.Encoding.ToString()), "format");
             }
-            if ((format.Encoding == WaveFormatEncoding.Pcm) && (format.BitsPerSample != 0x10))
+            if ((format.Encoding == WaveFormatEncoding.Pcm) && (format.BitsPerSample != 16))
             {
                 throw new ArgumentException(string.Format("Unsupported PCM sample size {0}", format.BitsPerSample), "format");
             }
-            if ((format.Encoding == WaveFormatEncoding.IeeeFloat) && (format.BitsPerSample != 0x20))
+            if ((format.Encoding == WaveFormatEncoding.IeeeFloat) && (format.BitsPerSample != 32))
             {
                 throw new ArgumentException(string.Format("Unsupported Float sample size {0}", format.BitsPerSample), "format");
             }
-            if ((format.SampleRate < 0x1f40) || (format.SampleRate > 0xbb80))
+            if ((format.SampleRate < 8000) || (format.SampleRate > 48000))
             {
                 throw new ArgumentException(string.Format("Unsupported Sample Rate {0}", format.SampleRate), "format");
             }
@@ -144,26 +144,26 @@ namespace NAudio.Lame
             {
                 if (format.Channels == 1)
                 {
-                    this._encode = new delEncode(this.encode_pcm_16_mono);
+                    this._encode = this.encode_pcm_16_mono;
                 }
                 else
                 {
-                    this._encode = new delEncode(this.encode_pcm_16_stereo);
+                    this._encode = this.encode_pcm_16_stereo;
                 }
             }
             else if (format.Channels == 1)
             {
-                this._encode = new delEncode(this.encode_float_mono);
+                this._encode = this.encode_float_mono;
             }
             else
             {
-                this._encode = new delEncode(this.encode_float_stereo);
+                this._encode = this.encode_float_stereo;
             }
             this.inputFormat = format;
             this.outStream = outStream;
             this.disposeOutput = false;
             this.inBuffer = new ArrayUnion(format.AverageBytesPerSecond);
-            this.outBuffer = new byte[(format.SampleRate * 5) / 4 + 0x1c20];
+            this.outBuffer = new byte[(format.SampleRate * 5) / 4 + 7200];
             this._lame = new LibMp3Lame();
             this._lame.InputSampleRate = format.SampleRate;
             this._lame.NumChannels = format.Channels;
@@ -228,7 +228,7 @@ namespace NAudio.Lame
 
         private void Encode()
         {
-            if ((this.outStream == null) | (this._lame == null))
+            if ((this.outStream == null) || (this._lame == null))
             {
                 throw new InvalidOperationException("Output Stream closed.");
             }
