@@ -5,6 +5,7 @@ using System.IO;
 using launchpadunity.Assets.Scripts.ResManager;
 using launchpadunity.Assets.Scripts.Model;
 using launchpadunity.Assets.Scripts.Model.Pad;
+using launchpadunity.Assets.Scripts.Settings;
 using UnityEngine;
 using UnityEngine.Audio;
 
@@ -57,8 +58,8 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
         /// Interleaved stereo capture buffer. StartRecord reallocates it, and TrimSilence2CH
         /// replaces it with the trimmed copy.
         /// </summary>
-        float[] st = new float[300000];
-        int crec;
+        float[] recSamples = new float[300000];
+        int recSampleCount;
         DateTime recordTimeStart;
         TimeSpan recordTime;
 
@@ -114,7 +115,7 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
             if (!loops.ContainsKey(loopPad.LoopGroupId)) {
                 GameObject tempGo = new GameObject("loop_group_AudioSource_Container");
                 tempGo.AddComponent(typeof(AudioSource));
-                AudioSource tempAudioSource = (AudioSource)tempGo.GetComponent<AudioSource>();
+                AudioSource tempAudioSource = tempGo.GetComponent<AudioSource>();
                 tempAudioSource.outputAudioMixerGroup = masterGroup;
 
                 tempAudioSource.loop = true;
@@ -135,7 +136,7 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
             }
             GameObject tempGo = new GameObject("oneshot_AudioSource_Container");
             tempGo.AddComponent(typeof(AudioSource));
-            AudioSource tempAudioSource = (AudioSource)tempGo.GetComponent<AudioSource>();
+            AudioSource tempAudioSource = tempGo.GetComponent<AudioSource>();
             tempAudioSource.outputAudioMixerGroup = masterGroup;
 
             oneshots[oneshotPad.Sample.Url] = tempAudioSource;
@@ -508,13 +509,13 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
         public override void StartRecord()
         {
             recordTimeStart = DateTime.Now;
-            crec = 0;
+            recSampleCount = 0;
             // Reserves 240 seconds of interleaved stereo at the output rate. Any audio captured
             // after that is dropped.
-            st = new float[2 * AudioSettings.outputSampleRate * 240];
-            for(int i=0; i< st.Length; i++)
+            recSamples = new float[2 * AudioSettings.outputSampleRate * DefaultSettings.MAX_REC_LEN_S];
+            for(int i=0; i< recSamples.Length; i++)
             {
-                st[i] = 0.0f;
+                recSamples[i] = 0.0f;
             }
             isRecording = true;
         }
@@ -526,27 +527,27 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
 
             float max = 0.0f;
             // Peaks of either sign are scanned. A silent recording gives max 0 and is left as it is.
-            for(int i=0; i<st.Length;i++)
+            for(int i=0; i<recSamples.Length;i++)
             {
-                if(max < Math.Abs(st[i]))
+                if(max < Math.Abs(recSamples[i]))
                 {
-                    max = Math.Abs(st[i]);
+                    max = Math.Abs(recSamples[i]);
                 }
             }
             
-            Debug.Log("MAX VALUE: " + max); ;
+            Debug.Log("MAX VALUE: " + max);
             // Scales the peak to 0.98 to leave headroom below full scale.
             float v = max > 0 ? 0.98f / max : 1.0f;
             
-            for(int i=0; i<st.Length;i++)
+            for(int i=0; i<recSamples.Length;i++)
             {
-                st[i] *= v;
+                recSamples[i] *= v;
             }
 
-            recClip = AudioClip.Create("rec", AudioSettings.outputSampleRate*240, 2, AudioSettings.outputSampleRate, false, false);
-            recClip.SetData(st, 0);
+            recClip = AudioClip.Create("rec", AudioSettings.outputSampleRate*DefaultSettings.MAX_REC_LEN_S, 2, AudioSettings.outputSampleRate, false, false);
+            recClip.SetData(recSamples, 0);
 
-            // Must run after SetData, because it overwrites recClip and st with the trimmed
+            // Must run after SetData, because it overwrites recClip and recSamples with the trimmed
             // samples that SaveRec then writes.
             TrimSilence2CH();
             Debug.Log("recClip: " + recClip.samples);
@@ -563,8 +564,8 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
             // SaveRec writes MP3 on Android and WAV elsewhere, so the name follows the platform.
             string ext = Application.platform == RuntimePlatform.Android ? ".mp3" : ".wav";
             savedRecName = "djLoopPads_" + timeAsString + ext;
-            savedRecNameFull = Path.Combine(dir, "djLoopPads_" + timeAsString + ext);
-            SaveRec(Path.Combine(dir, "djLoopPads_" + timeAsString + ext));
+            savedRecNameFull = Path.Combine(dir, savedRecName);
+            SaveRec(savedRecNameFull);
             context.gameObject.transform.Find("RecPlayBtn").GetComponent<AudioSource>().clip = recClip;
 
         }
@@ -574,12 +575,12 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                EncodeMP3.convert(st, path, 192, AudioSettings.outputSampleRate, 2);
+                EncodeMP3.convert(recSamples, path, 192, AudioSettings.outputSampleRate, 2);
                 recStatus = REC_SAVING_STATUS_SAVED;
             }
             else
             {
-                SaveWav.Save(path, recClip, st);
+                SaveWav.Save(path, recClip, recSamples);
                 recStatus = REC_SAVING_STATUS_SAVED;
             }
         }
@@ -600,10 +601,10 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
         {
             if (isRecording)
             {
-                for (int i = 0; i < data.Length && crec < st.Length; i++)
+                for (int i = 0; i < data.Length && recSampleCount < recSamples.Length; i++)
                 {
-                    st[crec] = data[i];
-                    crec++;
+                    recSamples[recSampleCount] = data[i];
+                    recSampleCount++;
                 }
             }
         }
@@ -614,9 +615,9 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
         /// </summary>
         public void TrimSilence2CH()
         {
-            float[] samples = st;
+            float[] samples = recSamples;
             int begin = 0;
-            int end = (int)(samples.Length - 1);
+            int end = samples.Length - 1;
 
             Debug.Log("BEGIN END " + begin + " " + end);
 
@@ -646,7 +647,7 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
 
             // If everything is silent or nothing was recorded, it keeps four samples so the clip
             // is not empty.
-            if(end < begin || crec == 0)
+            if(end < begin || recSampleCount == 0)
             {
                 begin = 0;
                 end = 4;
@@ -658,7 +659,7 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
             Array.Copy(samples, begin, newSamples, 0, end - begin);
             recClip = AudioClip.Create("rec", newSamples.Length / 2, 2, AudioSettings.outputSampleRate, false, false);
             recClip.SetData(newSamples, 0);
-            st = newSamples;
+            recSamples = newSamples;
             Debug.Log("LEN2 " + newSamples.Length);
 
         }
