@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using launchpadunity.Assets.Scripts.Settings;
 using UnityEngine;
 
 namespace launchpadunity.Assets.Scripts.Model
@@ -25,7 +26,7 @@ namespace launchpadunity.Assets.Scripts.Model
     public string GetFullFilename()
     {
       string f = Application.persistentDataPath;
-      f = Path.Combine(f, "samples");
+      f = Path.Combine(f, DefaultSettings.SAMPLES_DIR);
       f = Path.Combine(f, GetShortFilename());
       return f;
     }

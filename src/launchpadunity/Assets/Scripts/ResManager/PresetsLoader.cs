@@ -22,7 +22,6 @@ namespace launchpadunity.Assets.Scripts.ResManager
       try {
         using System.Net.WebClient wc = new System.Net.WebClient();
         string html = wc.DownloadString(url);
-        wc.Dispose();
         Debug.Log(html);
         List<Preset> presetsList = GetPresetsFromJSON(html);
         return presetsList;
@@ -92,7 +91,7 @@ namespace launchpadunity.Assets.Scripts.ResManager
     }
 
     /// <summary>
-    /// Returns 0 on success and 1 on failure, matching ResourceManager.RESULT_OK and RESULT_ERR.
+    /// Returns ResourceManager.RESULT_OK on success and RESULT_ERR on failure.
     /// </summary>
     public static int DownloadFile(string url, string filename)
     {
@@ -105,8 +104,7 @@ namespace launchpadunity.Assets.Scripts.ResManager
       try {
         using System.Net.WebClient client = new System.Net.WebClient();
         client.DownloadFile(url, filename);
-        client.Dispose();
-        return 0;
+        return ResourceManager.RESULT_OK;
       } catch (Exception e) {
         Debug.Log(e.ToString());
       }
@@ -114,7 +112,7 @@ namespace launchpadunity.Assets.Scripts.ResManager
       // On failure the file is removed, even one that existed before. This way SampleExists never
       // reports a failed download.
       System.IO.File.Delete(filename);
-      return 1;
+      return ResourceManager.RESULT_ERR;
     }
   }
 }

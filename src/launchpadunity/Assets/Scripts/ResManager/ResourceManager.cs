@@ -10,7 +10,7 @@ namespace launchpadunity.Assets.Scripts.ResManager
   public class ResourceManager
   {
     /// <summary>
-    /// These values must stay equal to the codes returned by PresetsLoader.DownloadFile.
+    /// Result codes of the downloads, PresetsLoader.DownloadFile's among them.
     /// </summary>
     public const int RESULT_ERR = 1;
     public const int RESULT_OK = 0;

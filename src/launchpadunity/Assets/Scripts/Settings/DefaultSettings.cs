@@ -16,7 +16,7 @@ namespace launchpadunity.Assets.Scripts.Settings
     public const string APPODEAL_ID = "YOUR_APPODEAL_APP_KEY";
 
     /// <summary>
-    /// Must match the "samples" folder name built in Sample.GetFullFilename.
+    /// The folder under persistentDataPath that Sample.GetFullFilename keeps the samples in.
     /// </summary>
     public const string SAMPLES_DIR = "samples";
 
