@@ -93,18 +93,18 @@ namespace launchpadunity.Assets.Scripts.View
         public static Color hexToColor(string hex)
         {
             byte r, g, b, a = 255;
-            r = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-            g = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
-            b = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
+            r = byte.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
+            g = byte.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
+            b = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
             if (hex.Length == 8)
             {
-                a = byte.Parse(hex.Substring(6, 2), System.Globalization.NumberStyles.HexNumber);
+                a = byte.Parse(hex.Substring(6, 2), NumberStyles.HexNumber);
             }
 
             return new Color32(r, g, b, a);
         }
 
-        public abstract void OnPointerDown(UnityEngine.EventSystems.PointerEventData eventData);
-        public abstract void OnPointerUp(UnityEngine.EventSystems.PointerEventData eventData);
+        public abstract void OnPointerDown(PointerEventData eventData);
+        public abstract void OnPointerUp(PointerEventData eventData);
     }
 }

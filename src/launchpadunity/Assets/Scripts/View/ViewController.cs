@@ -85,11 +85,11 @@ namespace launchpadunity.Assets.Scripts.View
             // One level slider per grid column; Update reads channel i into slider i.
             for (int i = 0; i < preset.XCount; i++)
             {
-                GameObject padContainer = Instantiate(volumeContainerPrefab);
-                padContainer.transform.parent = volumeHorLayout.transform;
+                GameObject volumeContainer = Instantiate(volumeContainerPrefab);
+                volumeContainer.transform.parent = volumeHorLayout.transform;
 
-                padContainer.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
-                sliders.Add(padContainer.GetComponentInChildren<Slider>());
+                volumeContainer.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+                sliders.Add(volumeContainer.GetComponentInChildren<Slider>());
             }
 
             foreach (BasePad pad in preset.Pads)
@@ -125,7 +125,7 @@ namespace launchpadunity.Assets.Scripts.View
             }
             // The fx pads are sorted by cell index j * YCount + i, so each can then be put back in
             // ascending order.
-            this.fxPads.Sort(new System.Comparison<FxPadView>(this.CompareFxPads));
+            this.fxPads.Sort(this.CompareFxPads);
             for (var i = 0; i < this.fxPads.Count; i++)
             {
                 // x * preset.YCount + y: x from x=0 
