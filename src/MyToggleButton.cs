@@ -15,7 +15,7 @@ public class MyToggleButton : MonoBehaviour, IPointerDownHandler {
     public UnityEvent onActivate;
     public UnityEvent onDeactivate;
 
-    private Text bg;
+    private Text label;
 
     /// <summary>
     /// Declared for boolean callbacks. No field here uses it.
@@ -38,12 +38,12 @@ public class MyToggleButton : MonoBehaviour, IPointerDownHandler {
 
     // Use this for initialization
     void Start () {
-        bg = this.gameObject.GetComponentInChildren<Text>();
+        label = this.gameObject.GetComponentInChildren<Text>();
     }
 	
 	// Update is called once per frame
 	void Update () {
         // Redraws the text colour every frame, so changing isActive from outside shows up too.
-        bg.color = isActive ? activeColor : inactiveColor;
+        label.color = isActive ? activeColor : inactiveColor;
 	}
 }

@@ -23,8 +23,7 @@ namespace launchpadunity.Assets.Scripts.ResManager
         using System.Net.WebClient wc = new System.Net.WebClient();
         string html = wc.DownloadString(url);
         Debug.Log(html);
-        List<Preset> presetsList = GetPresetsFromJSON(html);
-        return presetsList;
+        return GetPresetsFromJSON(html);
       } catch (Exception) {
       }
 
@@ -40,8 +39,7 @@ namespace launchpadunity.Assets.Scripts.ResManager
       CheckTypeNames(JToken.Parse(jsonString));
       JsonSerializerSettings jsonSerializerSettings = new JsonSerializerSettings();
       jsonSerializerSettings.TypeNameHandling = TypeNameHandling.Auto;
-      List<Preset> presets = JsonConvert.DeserializeObject<List<Preset>>(jsonString, jsonSerializerSettings);
-      return presets;
+      return JsonConvert.DeserializeObject<List<Preset>>(jsonString, jsonSerializerSettings);
     }
 
     private static void CheckTypeNames(JToken token)
@@ -86,8 +84,7 @@ namespace launchpadunity.Assets.Scripts.ResManager
       // Auto writes "$type" only where the runtime type differs from the declared one, such as pad
       // subclasses in List<BasePad>. This lets GetPresetsFromJSON restore them.
       jsonSerializerSettings.TypeNameHandling = TypeNameHandling.Auto;
-      String res = JsonConvert.SerializeObject(presetsList, jsonSerializerSettings);
-      return res;
+      return JsonConvert.SerializeObject(presetsList, jsonSerializerSettings);
     }
 
     /// <summary>

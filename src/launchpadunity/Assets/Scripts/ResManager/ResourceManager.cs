@@ -19,8 +19,7 @@ namespace launchpadunity.Assets.Scripts.ResManager
 
     public List<Preset> LoadPresetsListFromServer()
     {
-      List<Preset> presetsList = PresetsLoader.LoadPresetsListFromServer(DefaultSettings.PRESET_LIST_URL);
-      return presetsList;
+      return PresetsLoader.LoadPresetsListFromServer(DefaultSettings.PRESET_LIST_URL);
     }
 
     public List<Preset> LoadDefaultPresets()
