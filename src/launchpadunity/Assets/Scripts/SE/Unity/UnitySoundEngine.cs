@@ -553,16 +553,18 @@ namespace launchpadunity.Assets.Scripts.SE.Unity
             Debug.Log("recClip: " + recClip.samples);
 
             string dir;
+            // SaveRec writes MP3 on Android and WAV elsewhere, so the name follows the platform.
+            string ext;
             if (Application.platform == RuntimePlatform.Android)
             {
                 dir = "/storage/emulated/0/Music/";
+                ext = ".mp3";
             }else
             {
                 dir = Application.persistentDataPath;
+                ext = ".wav";
             }
             string timeAsString = DateTime.Now.ToString("MMdd-HHmmss");
-            // SaveRec writes MP3 on Android and WAV elsewhere, so the name follows the platform.
-            string ext = Application.platform == RuntimePlatform.Android ? ".mp3" : ".wav";
             savedRecName = "djLoopPads_" + timeAsString + ext;
             savedRecNameFull = Path.Combine(dir, savedRecName);
             SaveRec(savedRecNameFull);
